@@ -49,6 +49,7 @@ namespace brilarex
 
         private static ConfigEntry<Toggle> _serverConfigLocked = null!;
         private static ConfigEntry<Toggle> _recipeIsActiveConfig = null!;
+        private FileSystemWatcher _configWatcher = null!;
 
         public void Awake()
         {
@@ -1230,6 +1231,8 @@ namespace brilarex
             watcher.IncludeSubdirectories = true;
             watcher.SynchronizingObject = ThreadingHelper.SynchronizingObject;
             watcher.EnableRaisingEvents = true;
+            // Held by the plug-in: a watcher nothing references is collected and stops raising events.
+            _configWatcher = watcher;
         }
 
         private void ReadConfigValues(object sender, FileSystemEventArgs e)
