@@ -179,6 +179,5 @@ namespace brilarex.Tests
             };
             Assert.Equal(message, Assert.Throws<InvalidOperationException>(() => RentarelCapeClothAdapter.MatchParticles(vertices, particles, coefficients)).Message);
         }
-
     }
 }

@@ -33,9 +33,13 @@ namespace brilarex.Tests
         public static string Log => log.ToString();
         public static string ConfigFile => Path.Combine(Paths.ConfigPath, "Quanoren.brilarex.cfg");
 
+        private static Regex Entry(string section, string key) => new($@"(\[{Regex.Escape(section)}\](?:\n(?!\[).*)*?\n{Regex.Escape(key)} = )(.*)");
+
         /// <summary>Edits one value in the config file, as a user would while the game runs.</summary>
         public static void SetInFile(string section, string key, string value) =>
-            File.WriteAllText(ConfigFile, Regex.Replace(File.ReadAllText(ConfigFile), $@"(\[{Regex.Escape(section)}\](?:\n(?!\[).*)*?\n{Regex.Escape(key)} = ).*", "${1}" + value));
+            File.WriteAllText(ConfigFile, Entry(section, key).Replace(File.ReadAllText(ConfigFile), "${1}" + value));
+
+        public static string ValueInFile(string section, string key) => Entry(section, key).Match(File.ReadAllText(ConfigFile)).Groups[2].Value;
 
         /// <summary>Runs frames, as the game does, until the condition holds (5 s at most).</summary>
         public static void WaitFor(Func<bool> condition)

@@ -15,7 +15,7 @@ namespace BepInEx.Configuration
     {
         private readonly List<ConfigEntryBase> entries = new List<ConfigEntryBase>();
         private Dictionary<(string, string), string> unbound = new Dictionary<(string, string), string>();
-        private bool reloading;
+        private bool reloading, changedInReload;
 
         public ConfigFile(string configPath, bool saveOnInit)
         {
@@ -41,7 +41,7 @@ namespace BepInEx.Configuration
             Bind(section, key, defaultValue, new ConfigDescription(description));
 
         /// <summary>Re-reads the file; each entry whose value differs takes it and raises SettingChanged.
-        /// A value that can't be read throws.</summary>
+        /// A value that can't be read throws. What changed in memory meanwhile is saved once at the end.</summary>
         public void Reload()
         {
             Dictionary<(string, string), string> values = new Dictionary<(string, string), string>();
@@ -53,6 +53,7 @@ namespace BepInEx.Configuration
                 else if (equals > 0) values[(section, line.Substring(0, equals).Trim())] = line.Substring(equals + 1).Trim();
             }
             reloading = true;
+            changedInReload = false;
             try
             {
                 foreach (ConfigEntryBase entry in entries)
@@ -64,11 +65,11 @@ namespace BepInEx.Configuration
             {
                 reloading = false;
             }
+            if (changedInReload) OnSettingChanged();
         }
 
         public void Save()
         {
-            if (reloading) return;
             StringBuilder text = new StringBuilder();
             foreach (IGrouping<string, ConfigEntryBase> section in entries.GroupBy(e => e.Definition.Section))
             {
@@ -82,7 +83,8 @@ namespace BepInEx.Configuration
 
         internal void OnSettingChanged()
         {
-            if (SaveOnConfigSet) Save();
+            changedInReload = reloading;
+            if (SaveOnConfigSet && !reloading) Save();
         }
     }
 
