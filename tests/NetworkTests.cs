@@ -11,11 +11,13 @@ namespace brilarex.Tests
         private const string ConfigRpc = "Quanoren.brilarex ConfigSync";
         public NetworkTests(PluginFixture game) { }
 
-        private static ZNet StartNet(bool server)
+        /// <summary>Starts this machine's ZNet and connects it to the far end of a loopback socket.</summary>
+        private static (ZNet net, ZNetPeer peer, ISocket remote) Connect(bool server, string remoteHost)
         {
             ZNet net = new UnityEngine.GameObject("ZNet").AddComponent<ZNet>();
             net.m_isServer = server;
-            return net;
+            (ISocket local, ISocket remote) = LoopbackSocket.Pair(server ? "server" : "client", remoteHost);
+            return (net, net.Connect(local), remote);
         }
 
         private static ZPackage Package(params object[] values)
@@ -30,9 +32,7 @@ namespace brilarex.Tests
         [Fact]
         public void J8_server_validates_a_client_of_the_same_version_until_it_disconnects()
         {
-            ZNet server = StartNet(true);
-            (ISocket local, ISocket remote) = LoopbackSocket.Pair("server", "client-a");
-            ZNetPeer peer = server.Connect(local);
+            (ZNet server, ZNetPeer peer, ISocket remote) = Connect(true, "client-a");
             ZRpc client = new(remote);
             string sent = null;
             client.Register<ZPackage>("brilarex_VersionCheck", (_, package) => sent = package.ReadString());
@@ -52,9 +52,7 @@ namespace brilarex.Tests
         [Fact]
         public void J8_server_disconnects_a_client_of_another_version()
         {
-            ZNet server = StartNet(true);
-            (ISocket local, ISocket remote) = LoopbackSocket.Pair("server", "client-b");
-            ZNetPeer peer = server.Connect(local);
+            (ZNet server, ZNetPeer peer, ISocket remote) = Connect(true, "client-b");
             new ZRpc(remote).Invoke("brilarex_VersionCheck", Package("1.0.5"));
             UnityEngine.Engine.RunFrames(1);
             Assert.False(remote.IsConnected());
@@ -67,19 +65,17 @@ namespace brilarex.Tests
         public void J8_client_shows_the_version_mismatch_on_the_connect_failed_panel()
         {
             FejdStartup menu = new UnityEngine.GameObject("Menu").AddComponent<FejdStartup>();
-            ZNet client = StartNet(false);
-            (ISocket local, ISocket remote) = LoopbackSocket.Pair("client", "server");
             brilarexPlugin.ConnectionError = "";
-            client.Connect(local);
+            (ZNet client, ZNetPeer peer, ISocket remote) = Connect(false, "server");
             ZRpc server = new(remote);
             server.Invoke("brilarex_VersionCheck", Package("1.0.6"));
             UnityEngine.Engine.RunFrames(1);
-            Assert.True(local.IsConnected());
+            Assert.True(peer.m_socket.IsConnected());
             Assert.Equal("", brilarexPlugin.ConnectionError);
 
             server.Invoke("brilarex_VersionCheck", Package("1.0.5"));
             UnityEngine.Engine.RunFrames(1);
-            Assert.False(local.IsConnected());
+            Assert.False(peer.m_socket.IsConnected());
             Assert.Equal("brilarex Installed: 1.0.6\n Needed: 1.0.5", brilarexPlugin.ConnectionError);
             Assert.True(menu.m_connectionFailedPanel.activeSelf);
             Assert.Equal("Disconnected from server\n" + brilarexPlugin.ConnectionError, menu.m_connectionFailedError.text);
@@ -91,9 +87,7 @@ namespace brilarex.Tests
         [Fact]
         public void J9_server_sends_synced_entries_to_a_new_peer_and_a_changed_one_to_all()
         {
-            ZNet server = StartNet(true);
-            (ISocket local, ISocket remote) = LoopbackSocket.Pair("server", "client-c");
-            server.Connect(local);
+            (ZNet server, _, ISocket remote) = Connect(true, "client-c");
             ZRpc client = new(remote);
             List<Dictionary<string, string>> received = new();
             client.Register<ZPackage>(ConfigRpc, (_, package) =>
@@ -120,9 +114,7 @@ namespace brilarex.Tests
         [Fact]
         public void J9_client_keeps_the_server_values_while_locked_and_gets_its_own_back_on_disconnect()
         {
-            ZNet client = StartNet(false);
-            (ISocket local, ISocket remote) = LoopbackSocket.Pair("client", "server");
-            client.Connect(local);
+            (ZNet client, _, ISocket remote) = Connect(false, "server");
             ZRpc server = new(remote);
             string Dagger() => PluginFixture.ValueInFile("SUN_BeskarDagger2H", "IsRecipeEnabled");
             string Lock() => PluginFixture.ValueInFile("1 - General", "Lock Configuration");
