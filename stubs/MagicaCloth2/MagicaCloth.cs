@@ -47,7 +47,7 @@ namespace MagicaCloth2
 
     public class ClothProcess : IDisposable
     {
-        public enum ClothType { MeshCloth, BoneCloth }
+        public enum ClothType { MeshCloth }
         public ResultCode Result { get; internal set; }
         public void Dispose() { }
     }
@@ -68,7 +68,7 @@ namespace MagicaCloth2
         public string GetWarningString() => "None";
     }
 
-    public enum ClothUpdateMode { Normal, UnityPhysics, Unscaled }
+    public enum ClothUpdateMode { Normal }
 
     public enum VertexAttribute : byte { Invalid, Fixed, Move }
 
@@ -87,7 +87,7 @@ namespace MagicaCloth2
 
     public class CullingSettings
     {
-        public enum CameraCullingMode { Off, Reset, Keep }
+        public enum CameraCullingMode { Off, Reset }
         public enum CameraCullingMethod { AutomaticRenderer, ManualRenderer }
         public CameraCullingMode cameraCullingMode;
         public CameraCullingMethod cameraCullingMethod;
@@ -102,7 +102,7 @@ namespace MagicaCloth2
 
     public class InertiaConstraint
     {
-        public enum TeleportMode { None, Reset, Keep }
+        public enum TeleportMode { None, Reset }
         public float worldInertia, localInertia, teleportDistance, teleportRotation;
         public CheckSliderSerializeData particleSpeedLimit = new CheckSliderSerializeData();
         public TeleportMode teleportMode;
@@ -124,7 +124,7 @@ namespace MagicaCloth2
 
     public class ClothSerializeData
     {
-        public enum PaintMode { Manual, Texture_Fixed_Move }
+        public enum PaintMode { Manual }
         public ClothProcess.ClothType clothType;
         public ClothUpdateMode updateMode;
         public List<Renderer> sourceRenderers = new List<Renderer>();
@@ -152,7 +152,7 @@ namespace MagicaCloth2
 
     public class MagicaCapsuleCollider : ColliderComponent
     {
-        public enum Direction { X, Y, Z }
+        public enum Direction { Y }
         public Direction direction;
         public bool alignedOnCenter, reverseDirection;
         /// <summary>Start radius, end radius and length.</summary>

@@ -61,11 +61,7 @@ namespace UnityEngine
         public static float unscaledTime => realtimeSinceStartup;
     }
 
-    public enum KeyCode
-    {
-        None, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt
-    }
+    public enum KeyCode { None, K, LeftControl }
 
     /// <summary>The keyboard. Press and Release are stand-in only; a press counts as down until its frame ends.</summary>
     public static class Input

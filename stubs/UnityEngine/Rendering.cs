@@ -72,18 +72,17 @@ namespace UnityEngine
     public class Texture : Object
     {
         public int width { get; protected set; }
-        public int height { get; protected set; }
     }
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        public RenderTexture(int width, int height, int depth) => this.width = width;
         public static RenderTexture active { get; set; }
     }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) => this.width = width;
         /// <summary>Copies from RenderTexture.active, which the stand-in renderer leaves blank.</summary>
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }

@@ -15,7 +15,7 @@ public class ItemDrop : MonoBehaviour
     {
         public SharedData m_shared = new SharedData();
 
-        public enum ItemType { None, Material, OneHandedWeapon, TwoHandedWeapon, Helmet, Chest, Legs, Shoulder }
+        public enum ItemType { Material, OneHandedWeapon, TwoHandedWeapon, Helmet, Chest, Legs, Shoulder }
 
         public class SharedData
         {
@@ -29,10 +29,7 @@ public class ItemDrop : MonoBehaviour
     }
 }
 
-public class CraftingStation : MonoBehaviour
-{
-    public string m_name = "";
-}
+public class CraftingStation : MonoBehaviour { }
 
 public class Piece : MonoBehaviour
 {
@@ -102,7 +99,6 @@ public class Localization
 {
     private static Localization m_instance;
     private readonly Dictionary<string, string> m_translations = new Dictionary<string, string>();
-    private string m_language = "English";
     internal static event Action<Localization, string> LanguageSetUp;
 
     public static Localization instance
@@ -117,13 +113,11 @@ public class Localization
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool SetupLanguage(string language)
     {
-        m_language = language;
         m_translations.Clear();
         LanguageSetUp?.Invoke(this, language);
         return true;
     }
 
-    public string GetSelectedLanguage() => m_language;
     public void AddWord(string key, string text) => m_translations[key] = text;
     public string Localize(string text) => text.StartsWith("$") && m_translations.TryGetValue(text.Substring(1), out string word) ? word : text;
 }
@@ -152,10 +146,6 @@ internal static class Vanilla
         return prefab;
     }).ToList();
 
-    internal static readonly List<GameObject> Prefabs = new[] { "piece_workbench", "forge", "blackforge" }.Select(name =>
-    {
-        GameObject prefab = new GameObject(name);
-        prefab.AddComponent<CraftingStation>().m_name = "$" + name;
-        return prefab;
-    }).Concat(Items).Append(Player.CreatePrefab()).ToList();
+    internal static readonly List<GameObject> Prefabs = new[] { "piece_workbench", "forge", "blackforge" }
+        .Select(name => new GameObject(name).AddComponent<CraftingStation>().gameObject).Concat(Items).Append(Player.CreatePrefab()).ToList();
 }
