@@ -32,7 +32,7 @@ namespace BepInEx.Configuration
         {
             ConfigEntry<T> entry = new ConfigEntry<T>(this, new ConfigDefinition(section, key), defaultValue, configDescription);
             entries.Add(entry);
-            if (unbound.TryGetValue((section, key), out string text) && unbound.Remove((section, key))) entry.SetSerializedValue(text);
+            if (unbound.Remove((section, key), out string text)) entry.SetSerializedValue(text);
             if (SaveOnConfigSet) Save();
             return entry;
         }
@@ -57,7 +57,7 @@ namespace BepInEx.Configuration
             try
             {
                 foreach (ConfigEntryBase entry in entries)
-                    if (values.TryGetValue((entry.Definition.Section, entry.Definition.Key), out string text) && values.Remove((entry.Definition.Section, entry.Definition.Key)))
+                    if (values.Remove((entry.Definition.Section, entry.Definition.Key), out string text))
                         entry.SetSerializedValue(text);
                 unbound = values;
             }
@@ -65,7 +65,7 @@ namespace BepInEx.Configuration
             {
                 reloading = false;
             }
-            if (changedInReload) OnSettingChanged();
+            if (changedInReload && SaveOnConfigSet) Save();
         }
 
         public void Save()
@@ -83,8 +83,8 @@ namespace BepInEx.Configuration
 
         internal void OnSettingChanged()
         {
-            changedInReload = reloading;
-            if (SaveOnConfigSet && !reloading) Save();
+            if (reloading) changedInReload = true;
+            else if (SaveOnConfigSet) Save();
         }
     }
 

@@ -33,7 +33,12 @@ namespace ServerSync
         {
             Name = name;
             ZNet.PeerConnected += OnPeerConnected;
-            ZNet.PeerDisconnected += _ => Apply(ownValues.ToList());
+            ZNet.PeerDisconnected += _ =>
+            {
+                foreach (KeyValuePair<ConfigEntryBase, object> own in ownValues) Set(own.Key, own.Value);
+                ownValues.Clear();
+                serverValues.Clear();
+            };
         }
 
         public string Name { get; }
@@ -73,7 +78,7 @@ namespace ServerSync
             }
             else if (serverValues.TryGetValue(entry, out object serverValue))
             {
-                if (Locked) Apply(new[] { new KeyValuePair<ConfigEntryBase, object>(entry, serverValue) }, false);
+                if (Locked) Set(entry, serverValue);
                 else ownValues[entry] = entry.BoxedValue;
             }
         }
@@ -115,20 +120,18 @@ namespace ServerSync
             }
         }
 
-        private void Apply(IEnumerable<KeyValuePair<ConfigEntryBase, object>> values, bool disconnected = true)
+        /// <summary>Sets a value without taking it as the user's own change.</summary>
+        private void Set(ConfigEntryBase entry, object value)
         {
             applying = true;
             try
             {
-                foreach (KeyValuePair<ConfigEntryBase, object> value in values) value.Key.BoxedValue = value.Value;
+                entry.BoxedValue = value;
             }
             finally
             {
                 applying = false;
             }
-            if (!disconnected) return;
-            ownValues.Clear();
-            serverValues.Clear();
         }
     }
 }

@@ -16,6 +16,7 @@ namespace UnityEngine
         /// <summary>Calls posted from other threads, run at the start of the next frame (Unity's main thread).</summary>
         internal static readonly ConcurrentQueue<Action> mainThread = new ConcurrentQueue<Action>();
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly Dictionary<Type, int> orders = new Dictionary<Type, int>();
 
         /// <summary>Each frame: Time moves 1/60 s, posted calls run, then Start, Update, coroutines, LateUpdate.</summary>
         public static void RunFrames(int count)
@@ -38,7 +39,10 @@ namespace UnityEngine
         }
 
         private static List<MonoBehaviour> Live() => behaviours.Where(b => b.enabled && b.gameObject.activeInHierarchy)
-            .OrderBy(b => b.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0).ToList();
+            .OrderBy(b => Order(b.GetType())).ToList();
+
+        private static int Order(Type type) =>
+            orders.TryGetValue(type, out int order) ? order : orders[type] = type.GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0;
 
         /// <summary>Calls the behaviour's message method (public or private, own or inherited), if it has one.</summary>
         internal static void Send(MonoBehaviour behaviour, string message)

@@ -47,8 +47,9 @@ namespace UnityEngine
         {
             get
             {
-                Bounds result = new Bounds(transform.position, Vector3.zero);
-                foreach (Vector3 vertex in sharedMesh?.vertices ?? new Vector3[0]) result.Encapsulate(transform.position + vertex);
+                Vector3[] vertices = sharedMesh?.vertices ?? new Vector3[0];
+                Bounds result = new Bounds(transform.position + (vertices.Length > 0 ? vertices[0] : Vector3.zero), Vector3.zero);
+                foreach (Vector3 vertex in vertices) result.Encapsulate(transform.position + vertex);
                 return result;
             }
         }
