@@ -20,7 +20,7 @@ namespace brilarex.Tests
             string text = File.ReadAllText(ConfigFile);
             Assert.EndsWith("Quanoren.brilarex.cfg", ConfigFile);
             Assert.Contains("Lock Configuration = On", text);
-            Assert.Equal(63, text.Split('[').Count(section => section.Contains("IsRecipeEnabled = ")));
+            Assert.Equal(62, text.Split('[').Count(section => section.Contains("IsRecipeEnabled = ")));
             foreach (string key in new[] { "Use MagicaCloth", "Damping", "Wind Influence", "Body Collision Padding", "Use Edge Collisions" })
                 Assert.Contains(key + " = ", text.Substring(text.IndexOf("[2 - Cape Cloth]")));
             Assert.Equal(63, Item.RegisteredPrefabs.Distinct().Count(prefab => prefab != null && prefab.GetComponent<ItemDrop>() != null));

@@ -893,9 +893,6 @@ namespace brilarex
             VKE_VikingWolfChest.RequiredItems.Add("LeatherScraps", 6);
             VKE_VikingWolfChest.RequiredUpgradeItems.Add("Silver", 6);
             VKE_VikingWolfChest.CraftAmount = 1;
-            var _itemRecipeVikeChest = config("VKE_VikingWolfChest", "IsRecipeEnabled", Toggle.On,
-                "Determines if the recipe is enabled for this prefab");
-            VKE_VikingWolfChest.RecipeIsActive = _itemRecipeVikeChest;
             var sharedData17 = VKE_VikingWolfChest.Prefab.GetComponent<ItemDrop>().m_itemData.m_shared;
             sharedData17.m_armor = 22f; 
             sharedData17.m_armorPerLevel = 3f; 
