@@ -101,8 +101,7 @@ namespace ServerSync
         private void Receive(ZPackage package)
         {
             if (ZNet.instance.IsServer()) return;
-            applying = true;
-            try
+            Applying(() =>
             {
                 for (int count = package.ReadInt(); count > 0; count--)
                 {
@@ -113,20 +112,18 @@ namespace ServerSync
                     entry.SetSerializedValue(value);
                     serverValues[entry] = entry.BoxedValue;
                 }
-            }
-            finally
-            {
-                applying = false;
-            }
+            });
         }
 
-        /// <summary>Sets a value without taking it as the user's own change.</summary>
-        private void Set(ConfigEntryBase entry, object value)
+        private void Set(ConfigEntryBase entry, object value) => Applying(() => entry.BoxedValue = value);
+
+        /// <summary>Makes a change without taking it as the user's own.</summary>
+        private void Applying(Action change)
         {
             applying = true;
             try
             {
-                entry.BoxedValue = value;
+                change();
             }
             finally
             {
