@@ -65,7 +65,6 @@ namespace brilarex.Tests
         public void J8_client_shows_the_version_mismatch_on_the_connect_failed_panel()
         {
             FejdStartup menu = new UnityEngine.GameObject("Menu").AddComponent<FejdStartup>();
-            brilarexPlugin.ConnectionError = "";
             (ZNet client, ZNetPeer peer, ISocket remote) = Connect(false, "server");
             ZRpc server = new(remote);
             server.Invoke("brilarex_VersionCheck", Package("1.0.6"));
@@ -80,6 +79,13 @@ namespace brilarex.Tests
             Assert.True(menu.m_connectionFailedPanel.activeSelf);
             Assert.Equal("Disconnected from server\n" + brilarexPlugin.ConnectionError, menu.m_connectionFailedError.text);
             Assert.Equal((15f, 25f), (menu.m_connectionFailedError.fontSizeMin, menu.m_connectionFailedError.fontSizeMax));
+
+            // A later connection that fails for another reason shows no earlier mismatch.
+            (ISocket local, ISocket far) = LoopbackSocket.Pair("client", "server");
+            client.Connect(local);
+            far.Close();
+            UnityEngine.Engine.RunFrames(1);
+            Assert.Equal("Disconnected from server\n", menu.m_connectionFailedError.text);
             Object.Destroy(client.gameObject);
             Object.Destroy(menu.gameObject);
         }

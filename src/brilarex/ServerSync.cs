@@ -13,6 +13,8 @@ namespace brilarex
 		private static void Prefix(ZNetPeer peer, ref ZNet __instance)
 		{
 			brilarexPlugin.brilarexLogger.LogDebug("Registering version RPC handler");
+			// A mismatch found on an earlier connection is not this one's.
+			brilarexPlugin.ConnectionError = "";
 			// The handler is registered before the invoke so this side can receive the peer's
 			// version reply.
 			peer.m_rpc.Register<ZPackage>("brilarex_VersionCheck", RpcHandlers.RPC_brilarex_Version);
