@@ -81,12 +81,12 @@ namespace brilarex.Tests
             Assert.Equal((15f, 25f), (menu.m_connectionFailedError.fontSizeMin, menu.m_connectionFailedError.fontSizeMax));
 
             // A later connection that fails for another reason shows no earlier mismatch.
-            (ISocket local, ISocket far) = LoopbackSocket.Pair("client", "server");
-            client.Connect(local);
+            (ZNet again, _, ISocket far) = Connect(false, "server");
             far.Close();
             UnityEngine.Engine.RunFrames(1);
             Assert.Equal("Disconnected from server\n", menu.m_connectionFailedError.text);
             Object.Destroy(client.gameObject);
+            Object.Destroy(again.gameObject);
             Object.Destroy(menu.gameObject);
         }
 
