@@ -22,11 +22,8 @@ namespace brilarex
 			brilarexPlugin.brilarexLogger.LogInfo("Invoking version check");
 			ZPackage zpackage = new ZPackage();
 			// This version string is what the peer's handler receives and compares.
-			zpackage.Write("1.0.6");
-			peer.m_rpc.Invoke("brilarex_VersionCheck", new object[]
-			{
-					zpackage
-			});
+			zpackage.Write(brilarexPlugin.ModVersion);
+			peer.m_rpc.Invoke("brilarex_VersionCheck", zpackage);
 		}
 	}
 
