@@ -354,99 +354,99 @@ namespace brilarex
             TRI_Druidatriballegs.RecipeIsActive = _recipeIsActiveConfig;
 
             // = Beskar Dagger
-            var itemMacuahuitl = new Item(ModName, "SUN_BeskarDagger", "assets");
-            itemMacuahuitl.Name.English("Beskar Dagger");
-            itemMacuahuitl.Description.English("A dagger forged from pure Beskar, light yet indestructible.");
-            itemMacuahuitl.Name.Spanish("Daga de Beskar");
-            itemMacuahuitl.Description.Spanish("Una daga forjada en puro Beskar, liviana pero indestructible.");
+            var beskarDagger = new Item(ModName, "SUN_BeskarDagger", "assets");
+            beskarDagger.Name.English("Beskar Dagger");
+            beskarDagger.Description.English("A dagger forged from pure Beskar, light yet indestructible.");
+            beskarDagger.Name.Spanish("Daga de Beskar");
+            beskarDagger.Description.Spanish("Una daga forjada en puro Beskar, liviana pero indestructible.");
 
-            itemMacuahuitl.Crafting.Add(CraftingTable.Forge, 4);
-            itemMacuahuitl.RequiredItems.Add("BlackMetal", 10);
-            itemMacuahuitl.RequiredItems.Add("LinenThread", 5);
-            itemMacuahuitl.RequiredItems.Add("FineWood", 2);
-            itemMacuahuitl.RequiredUpgradeItems.Add("BlackMetal", 5);
-            itemMacuahuitl.RequiredUpgradeItems.Add("LinenThread", 3);
-            itemMacuahuitl.CraftAmount = 1;
-            itemMacuahuitl.Snapshot();
+            beskarDagger.Crafting.Add(CraftingTable.Forge, 4);
+            beskarDagger.RequiredItems.Add("BlackMetal", 10);
+            beskarDagger.RequiredItems.Add("LinenThread", 5);
+            beskarDagger.RequiredItems.Add("FineWood", 2);
+            beskarDagger.RequiredUpgradeItems.Add("BlackMetal", 5);
+            beskarDagger.RequiredUpgradeItems.Add("LinenThread", 3);
+            beskarDagger.CraftAmount = 1;
+            beskarDagger.Snapshot();
             var _itemRecipe2 = config("SUN_BeskarDagger", "IsRecipeEnabled", Toggle.On,
                 "Enables crafting for this item.");
-            itemMacuahuitl.RecipeIsActive = _itemRecipe2;
+            beskarDagger.RecipeIsActive = _itemRecipe2;
 
             // = Beskar Great Dagger
-            var itemMacuahuitlhacha = new Item(ModName, "SUN_BeskarDagger2H", "assets");
-            itemMacuahuitlhacha.Name.English("Beskar Great Dagger");
-            itemMacuahuitlhacha.Description.English("A massive Beskar blade, wielded with both hands. Nearly unbreakable.");
-            itemMacuahuitlhacha.Name.Spanish("Gran Daga de Beskar");
-            itemMacuahuitlhacha.Description.Spanish("Una enorme hoja de Beskar, empuñada con ambas manos. Prácticamente irrompible.");
+            var beskarGreatDagger = new Item(ModName, "SUN_BeskarDagger2H", "assets");
+            beskarGreatDagger.Name.English("Beskar Great Dagger");
+            beskarGreatDagger.Description.English("A massive Beskar blade, wielded with both hands. Nearly unbreakable.");
+            beskarGreatDagger.Name.Spanish("Gran Daga de Beskar");
+            beskarGreatDagger.Description.Spanish("Una enorme hoja de Beskar, empuñada con ambas manos. Prácticamente irrompible.");
 
-            itemMacuahuitlhacha.Crafting.Add(CraftingTable.Forge, 4);
-            itemMacuahuitlhacha.RequiredItems.Add("BlackMetal", 20);
-            itemMacuahuitlhacha.RequiredItems.Add("LinenThread", 8);
-            itemMacuahuitlhacha.RequiredItems.Add("FineWood", 5);
-            itemMacuahuitlhacha.RequiredUpgradeItems.Add("BlackMetal", 10);
-            itemMacuahuitlhacha.RequiredUpgradeItems.Add("LinenThread", 5);
-            itemMacuahuitlhacha.CraftAmount = 1;
+            beskarGreatDagger.Crafting.Add(CraftingTable.Forge, 4);
+            beskarGreatDagger.RequiredItems.Add("BlackMetal", 20);
+            beskarGreatDagger.RequiredItems.Add("LinenThread", 8);
+            beskarGreatDagger.RequiredItems.Add("FineWood", 5);
+            beskarGreatDagger.RequiredUpgradeItems.Add("BlackMetal", 10);
+            beskarGreatDagger.RequiredUpgradeItems.Add("LinenThread", 5);
+            beskarGreatDagger.CraftAmount = 1;
             var _itemRecipe3 = config("SUN_BeskarDagger2H", "IsRecipeEnabled", Toggle.On,
                 "Enables crafting for this item.");
-            itemMacuahuitlhacha.RecipeIsActive = _itemRecipe3;
+            beskarGreatDagger.RecipeIsActive = _itemRecipe3;
 
             // = Beskar Sword
-            var itemMacuahuitlstick = new Item(ModName, "SUN_beskarSWORD", "assets");
-            itemMacuahuitlstick.Name.English("Beskar Sword");
-            itemMacuahuitlstick.Description.English("A sword forged from pure Beskar alloy, empowered with Mistlands eitr.");
-            itemMacuahuitlstick.Name.Spanish("Espada de Beskar");
-            itemMacuahuitlstick.Description.Spanish("Una espada forjada en aleación de Beskar, potenciada con eitr de las Tierras Neblinosas.");
+            var beskarSword = new Item(ModName, "SUN_beskarSWORD", "assets");
+            beskarSword.Name.English("Beskar Sword");
+            beskarSword.Description.English("A sword forged from pure Beskar alloy, empowered with Mistlands eitr.");
+            beskarSword.Name.Spanish("Espada de Beskar");
+            beskarSword.Description.Spanish("Una espada forjada en aleación de Beskar, potenciada con eitr de las Tierras Neblinosas.");
 
-            itemMacuahuitlstick.Crafting.Add(CraftingTable.BlackForge, 1);
-            itemMacuahuitlstick.RequiredItems.Add("BlackMetal", 10);
-            itemMacuahuitlstick.RequiredItems.Add("Eitr", 5);
-            itemMacuahuitlstick.RequiredItems.Add("Mandible", 3);
-            itemMacuahuitlstick.RequiredUpgradeItems.Add("Mandible", 5);
-            itemMacuahuitlstick.RequiredUpgradeItems.Add("Eitr", 2);
-            itemMacuahuitlstick.CraftAmount = 1;
-            itemMacuahuitlstick.Snapshot();
+            beskarSword.Crafting.Add(CraftingTable.BlackForge, 1);
+            beskarSword.RequiredItems.Add("BlackMetal", 10);
+            beskarSword.RequiredItems.Add("Eitr", 5);
+            beskarSword.RequiredItems.Add("Mandible", 3);
+            beskarSword.RequiredUpgradeItems.Add("Mandible", 5);
+            beskarSword.RequiredUpgradeItems.Add("Eitr", 2);
+            beskarSword.CraftAmount = 1;
+            beskarSword.Snapshot();
             var _itemRecipe4 = config("SUN_beskarSWORD", "IsRecipeEnabled", Toggle.On, 
                 "Enables crafting for this item.");
-            itemMacuahuitlstick.RecipeIsActive = _itemRecipe4;
+            beskarSword.RecipeIsActive = _itemRecipe4;
 
             // = Beskar Eitrblade
-            var itemMacuahuitlstick1 = new Item(ModName, "SUN_beskarSWORD1", "assets");
-            itemMacuahuitlstick1.Name.English("Beskar Eitrblade");
-            itemMacuahuitlstick1.Description.English("An enhanced Beskar blade infused with concentrated eitr, humming with arcane power.");
-            itemMacuahuitlstick1.Name.Spanish("Hoja de Beskar Eitr");
-            itemMacuahuitlstick1.Description.Spanish("Una hoja de Beskar mejorada, infundida con eitr concentrado y cargada de poder arcano.");
+            var beskarEitrblade = new Item(ModName, "SUN_beskarSWORD1", "assets");
+            beskarEitrblade.Name.English("Beskar Eitrblade");
+            beskarEitrblade.Description.English("An enhanced Beskar blade infused with concentrated eitr, humming with arcane power.");
+            beskarEitrblade.Name.Spanish("Hoja de Beskar Eitr");
+            beskarEitrblade.Description.Spanish("Una hoja de Beskar mejorada, infundida con eitr concentrado y cargada de poder arcano.");
 
-            itemMacuahuitlstick1.Crafting.Add(CraftingTable.BlackForge, 1);
-            itemMacuahuitlstick1.RequiredItems.Add("BlackMetal", 10);
-            itemMacuahuitlstick1.RequiredItems.Add("Eitr", 5);
-            itemMacuahuitlstick1.RequiredItems.Add("Mandible", 3);
-            itemMacuahuitlstick1.RequiredUpgradeItems.Add("Mandible", 5);
-            itemMacuahuitlstick1.RequiredUpgradeItems.Add("Eitr", 2);
-            itemMacuahuitlstick1.CraftAmount = 1;
+            beskarEitrblade.Crafting.Add(CraftingTable.BlackForge, 1);
+            beskarEitrblade.RequiredItems.Add("BlackMetal", 10);
+            beskarEitrblade.RequiredItems.Add("Eitr", 5);
+            beskarEitrblade.RequiredItems.Add("Mandible", 3);
+            beskarEitrblade.RequiredUpgradeItems.Add("Mandible", 5);
+            beskarEitrblade.RequiredUpgradeItems.Add("Eitr", 2);
+            beskarEitrblade.CraftAmount = 1;
             var _itemRecipe5 = config("SUN_beskarSWORD1", "IsRecipeEnabled", Toggle.On,
                 "Enables crafting for this item.");
-            itemMacuahuitlstick1.RecipeIsActive = _itemRecipe5;
-            itemMacuahuitlstick1.Snapshot();
+            beskarEitrblade.RecipeIsActive = _itemRecipe5;
+            beskarEitrblade.Snapshot();
 
             // = Daedri Fist
-            var itemMacuahuitlvasco = new Item(ModName, "Sun_Daedrifist", "assets");
+            var daedriFist = new Item(ModName, "Sun_Daedrifist", "assets");
 
-            itemMacuahuitlvasco.Name.English("Daedri Fist");
-            itemMacuahuitlvasco.Description.English("A brutal Ashlands weapon forged in daedric fire, radiating raw destructive force.");
-            itemMacuahuitlvasco.Name.Spanish("Puño Daedri");
-            itemMacuahuitlvasco.Description.Spanish("Un arma brutal de Ashlands forjada en fuego daédrico, que irradia una fuerza destructiva pura.");
+            daedriFist.Name.English("Daedri Fist");
+            daedriFist.Description.English("A brutal Ashlands weapon forged in daedric fire, radiating raw destructive force.");
+            daedriFist.Name.Spanish("Puño Daedri");
+            daedriFist.Description.Spanish("Un arma brutal de Ashlands forjada en fuego daédrico, que irradia una fuerza destructiva pura.");
 
-            itemMacuahuitlvasco.Crafting.Add(CraftingTable.BlackForge, 1);
-            itemMacuahuitlvasco.RequiredItems.Add("FlametalNew", 12);
-            itemMacuahuitlvasco.RequiredItems.Add("Eitr", 8);
-            itemMacuahuitlvasco.RequiredItems.Add("CharredBone", 5);
-            itemMacuahuitlvasco.RequiredUpgradeItems.Add("FlametalNew", 6);
-            itemMacuahuitlvasco.RequiredUpgradeItems.Add("Eitr", 4);
-            itemMacuahuitlvasco.RequiredUpgradeItems.Add("CharredBone", 3);
-            itemMacuahuitlvasco.CraftAmount = 1;
+            daedriFist.Crafting.Add(CraftingTable.BlackForge, 1);
+            daedriFist.RequiredItems.Add("FlametalNew", 12);
+            daedriFist.RequiredItems.Add("Eitr", 8);
+            daedriFist.RequiredItems.Add("CharredBone", 5);
+            daedriFist.RequiredUpgradeItems.Add("FlametalNew", 6);
+            daedriFist.RequiredUpgradeItems.Add("Eitr", 4);
+            daedriFist.RequiredUpgradeItems.Add("CharredBone", 3);
+            daedriFist.CraftAmount = 1;
             var _itemRecipe6 = config("Sun_Daedrifist", "IsRecipeEnabled", Toggle.On,
                 "Enables crafting for this item.");
-            itemMacuahuitlvasco.RecipeIsActive = _itemRecipe6;
+            daedriFist.RecipeIsActive = _itemRecipe6;
 
             // = Soulreaver Atgeir
             var soulreaverAtgeir = new Item(ModName, "TRI_AtgeirAshlandsSoulreaver", "assets");
