@@ -149,15 +149,15 @@ namespace brilarex
                 // Vertex positions are read from the mesh below, which needs a readable mesh.
                 if (originalMesh == null || !originalMesh.isReadable) throw new InvalidOperationException("Cape mesh must have Read/Write enabled.");
                 if (GetComponent<MagicaCloth>() != null) throw new InvalidOperationException("A MagicaCloth component already owns this object.");
-                ClothSkinningCoefficient[] coefficients = cloth.coefficients; Vector3[] particles = cloth.vertices; int[] mesh;
+                ClothSkinningCoefficient[] coefficients = cloth.coefficients; Vector3[] particles = cloth.vertices; int[] vertexToParticle;
                 VertexAttribute[] attributes; int fixedCount = 0;
                 // The shared mesh is matched first. If that fails, the renderer's current skinned
                 // pose is baked and matched again. The temporary mesh is always destroyed, and a
                 // second failure falls to the outer catch.
-                try { mesh = RentarelCapeClothAdapter.MatchParticles(originalMesh.vertices, particles, coefficients); }
-                catch (InvalidOperationException) { Mesh baked = new Mesh(); try { renderer.BakeMesh(baked); mesh = RentarelCapeClothAdapter.MatchParticles(baked.vertices, particles, coefficients); } finally { Destroy(baked); } }
-                attributes = new VertexAttribute[mesh.Length];
-                for (int i = 0; i < mesh.Length; i++) { bool @fixed = coefficients[mesh[i]].maxDistance <= 0f; attributes[i] = @fixed ? VertexAttribute.Fixed : VertexAttribute.Move; if (@fixed) fixedCount++; }
+                try { vertexToParticle = RentarelCapeClothAdapter.MatchParticles(originalMesh.vertices, particles, coefficients); }
+                catch (InvalidOperationException) { Mesh baked = new Mesh(); try { renderer.BakeMesh(baked); vertexToParticle = RentarelCapeClothAdapter.MatchParticles(baked.vertices, particles, coefficients); } finally { Destroy(baked); } }
+                attributes = new VertexAttribute[vertexToParticle.Length];
+                for (int i = 0; i < vertexToParticle.Length; i++) { bool @fixed = coefficients[vertexToParticle[i]].maxDistance <= 0f; attributes[i] = @fixed ? VertexAttribute.Fixed : VertexAttribute.Move; if (@fixed) fixedCount++; }
                 // Without both fixed and moving vertices the cape would either not move or fall
                 // free.
                 if (fixedCount == 0 || fixedCount == attributes.Length) throw new InvalidOperationException("Cape needs both fixed and movable vertices.");
@@ -168,7 +168,7 @@ namespace brilarex
                 // Auto build is off so every setting and the vertex painting below are in place
                 // before the build.
                 converted = gameObject.AddComponent<MagicaCloth>(); converted.DisableAutoBuild();
-                MagicaCloth2.ClothSerializeData data = converted.SerializeData;
+                ClothSerializeData data = converted.SerializeData;
                 data.clothType = ClothProcess.ClothType.MeshCloth; data.updateMode = ClothUpdateMode.Normal;
                 data.sourceRenderers.Add(renderer);
                 data.cullingSettings.cameraCullingMode = CullingSettings.CameraCullingMode.Reset;
